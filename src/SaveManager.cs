@@ -12,8 +12,8 @@ public class SaveManager : MonoBehaviour
     {
         int newD = GameManager.getTDeaths();
         int newLD = GameManager.getLDeaths();
-        // Lifetime is written from the same total count as totalDeaths.txt.
-        int newLifeD = GameManager.getTDeaths();
+        // Lifetime grows by what the run total gained since the last Load, so it never drops.
+        int newLifeD = lifeTimeDeaths + newD - newDeaths;
         string toStr = newD.ToString() ?? "";
         string toStr2 = newLD.ToString() ?? "";
         string toStr3 = newLifeD.ToString() ?? "";
