@@ -87,6 +87,7 @@ public class GameTests
         Assert.Equal("1", Shown("Score"));
         Play("124");
         Assert.NotEqual(0, At("Player").z);
+        Assert.Null(Find("Level Complete"));
         Play("1", "1");
         Assert.Equal(0, At("Player").z);
         Assert.Equal((1, 1), (Saved("level"), Saved("total")));
