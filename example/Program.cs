@@ -109,7 +109,7 @@ public static class Host
         var player = Make("Player", 0, 1, 0, "Player");
         var move = player.AddComponent<PlayerMvmnt>();
         move.rb = player.AddComponent<Rigidbody>();
-        move.speed = 0f;
+        move.speed = 0f; // held still until the tutorial starts it
         player.AddComponent<Collider>();
         player.AddComponent<PlayerCollision>().Movement = move;
         var camera = Make("Camera").AddComponent<FollowPlayer>();
