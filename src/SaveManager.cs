@@ -14,26 +14,20 @@ public class SaveManager : MonoBehaviour
         int newLD = GameManager.getLDeaths();
         // Lifetime grows by what the run total gained since the last Load, so it never drops.
         int newLifeD = lifeTimeDeaths + newD - newDeaths;
-        string toStr = newD.ToString() ?? "";
-        string toStr2 = newLD.ToString() ?? "";
-        string toStr3 = newLifeD.ToString() ?? "";
-        System.IO.File.WriteAllText(Application.dataPath + "/totalDeaths.txt", toStr);
-        System.IO.File.WriteAllText(Application.dataPath + "/levelDeaths.txt", toStr2);
-        System.IO.File.WriteAllText(Application.dataPath + "/lifeTimeDeaths.txt", toStr3);
+        System.IO.File.WriteAllText(Application.dataPath + "/totalDeaths.txt", newD.ToString());
+        System.IO.File.WriteAllText(Application.dataPath + "/levelDeaths.txt", newLD.ToString());
+        System.IO.File.WriteAllText(Application.dataPath + "/lifeTimeDeaths.txt", newLifeD.ToString());
     }
 
     // load new value of deaths reading file as int, rather than a string
     public void Load()
     {
         // All three files must exist and hold a plain integer, or reading or int.Parse throws.
-        string Str = System.IO.File.ReadAllText(Application.dataPath + "/totalDeaths.txt");  // Load total deaths
-        newDeaths = int.Parse(Str);
+        newDeaths = int.Parse(System.IO.File.ReadAllText(Application.dataPath + "/totalDeaths.txt"));  // Load total deaths
 
-        string Str2 = System.IO.File.ReadAllText(Application.dataPath + "/levelDeaths.txt");  // Load level deaths
-        newLevelDeaths = int.Parse(Str2);
+        newLevelDeaths = int.Parse(System.IO.File.ReadAllText(Application.dataPath + "/levelDeaths.txt"));  // Load level deaths
 
-        string Str3 = System.IO.File.ReadAllText(Application.dataPath + "/lifeTimeDeaths.txt"); // Load the lifetime deaths
-        lifeTimeDeaths = int.Parse(Str3);
+        lifeTimeDeaths = int.Parse(System.IO.File.ReadAllText(Application.dataPath + "/lifeTimeDeaths.txt")); // Load the lifetime deaths
     
     }
 
@@ -51,17 +45,13 @@ public class SaveManager : MonoBehaviour
 
     public void ResetLevelDeaths()
     {
-        int temp = 0;
-        string temp2 = temp.ToString() ?? "";
         // Writing "0" keeps the file parseable for the next Load.
-        System.IO.File.WriteAllText(Application.dataPath + "/levelDeaths.txt", temp2);
+        System.IO.File.WriteAllText(Application.dataPath + "/levelDeaths.txt", "0");
     }
 
     public void ResetTotalDeaths()
     {
-        int temp = 0;
-        string temp2 = temp.ToString() ?? "";
-        System.IO.File.WriteAllText(Application.dataPath + "/totalDeaths.txt", temp2);
+        System.IO.File.WriteAllText(Application.dataPath + "/totalDeaths.txt", "0");
     }
 
     public int getLifeTimeDeaths()
