@@ -3,11 +3,11 @@ using UnityEngine;
 public class PlayerCollision : MonoBehaviour
 {
     public PlayerMvmnt Movement;
-    GameManager dm;
+    GameManager gameManager;
 
     private void Awake()
     {
-        dm = FindObjectOfType<GameManager>();
+        gameManager = FindObjectOfType<GameManager>();
     }
 
     // Run on collision
@@ -18,7 +18,7 @@ public class PlayerCollision : MonoBehaviour
         {
             // Disables steering first so no more input forces apply before the restart.
             Movement.enabled = false;
-            dm.EndGame();
+            gameManager.EndGame();
         }
     }
 }
